@@ -100,8 +100,8 @@ public class SteeringWheel : MonoBehaviour {
 						wheelAngle -= deltaAngle;
 					else
 						wheelAngle += deltaAngle;
-					HorizontalDir = wheelAngle/90;
 				}
+				HorizontalDir = wheelAngle/90;
 			}
 		}
 	}
