@@ -54,6 +54,11 @@ public class SteeringWheelScript : MonoBehaviour {
 					// A clockwise drag gives a positive value, for example a change of -45 gives
 					// 0.5.
 					HorizontalDir = -1 * (tempWheelAngle - wheelTempAngle) / 90;
+					// Let go, the wheel stands upright again and stops steering.
+					if (!wheelBeingHeld) {
+						transform.rotation = Quaternion.Euler(0, 0, 0);
+						HorizontalDir = 0;
+					}
 				}
 			}
 		}

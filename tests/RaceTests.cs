@@ -200,14 +200,18 @@ public class RaceTests {
 		Frame(go, 0.1f, Finger(2, 564, 214, TouchPhase.Moved));
 		Assert.Equal(0.5f, SteeringWheelScript.HorizontalDir, 4);
 		Assert.Equal(-45, image.rotation.eulerAngles.z, 4);
-		Frame(go, 0.1f, Finger(2, 590, 150, TouchPhase.Ended));
+		Frame(go, 0.1f, Finger(2, 590, 150, TouchPhase.Moved));
 		Assert.Equal(1, SteeringWheelScript.HorizontalDir);
 		Assert.Equal(-45, image.rotation.eulerAngles.z, 4);
+		// Let go, it stands upright and steers no more.
+		Frame(go, 0.1f, Finger(2, 590, 150, TouchPhase.Ended));
+		Assert.Equal(0, SteeringWheelScript.HorizontalDir);
+		Assert.Equal(0, image.rotation.eulerAngles.z);
 
 		go.SendMessage("MouseUp");
 		Frame(go, 0.1f, Finger(3, 500, 240, TouchPhase.Began));
 		Frame(go, 0.1f, Finger(3, 500, 60, TouchPhase.Moved));
-		Assert.Equal(1, SteeringWheelScript.HorizontalDir);
+		Assert.Equal(0, SteeringWheelScript.HorizontalDir);
 	}
 
 	[Fact]
