@@ -43,7 +43,7 @@ public class FinishLineScript : MonoBehaviour {
 			// first finish always saves a best time.
 			int SaveTime  = PlayerPrefs.GetInt(SaveString, 100000);
 			PlayerTimeText.text = ts.GetTimeString();
-			string[] tempStr1  = PlayerTimeText.text.Split(":"[0]);
+			string[] tempStr1  = PlayerTimeText.text.Split(':');
 			// Converts "mm:ss:hh" to hundredths, for example "01:23:45" becomes (1*60+23)*100+45 =
 			// 8345.
 			int playerTime  = ((System.Int32.Parse(tempStr1[0]) * 60) + System.Int32.Parse(tempStr1[1])) * 100 + System.Int32.Parse(tempStr1[2]);

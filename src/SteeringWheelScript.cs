@@ -30,7 +30,6 @@ public class SteeringWheelScript : MonoBehaviour {
 	}
 	
 	public virtual void  Update (){
-		bool touchCheck  = true;
 		Vector2 touchPos  = new Vector2();
 		if (wheelBeingHeld) {
 			foreach (Touch touch in Input.touches) {
@@ -62,7 +61,7 @@ public class SteeringWheelScript : MonoBehaviour {
 				}
 			}
 		}
-		else if(touchDown == touchCheck){
+		else if(touchDown){
 			foreach (Touch touch in Input.touches) {
 				int id  = touch.fingerId;
 				if (touch.phase == TouchPhase.Began && EventSystem.current.IsPointerOverGameObject(id)) {

@@ -22,7 +22,7 @@ public class TimerScript : MonoBehaviour {
 		if (!stop) {
 			// counter is in seconds. For example, 83.456 gives sum 83, min 1, sec 23 and milsec
 			// 45, shown as "01:23:45".
-			counter += Time.deltaTime*1;
+			counter += Time.deltaTime;
 			sum = (int)counter;
 			min = (int)(counter / 60);
 			sec = sum- min * 60;
