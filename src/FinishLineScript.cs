@@ -43,10 +43,10 @@ public class FinishLineScript : MonoBehaviour {
 			// first finish always saves a best time.
 			int SaveTime  = PlayerPrefs.GetInt(SaveString, 100000);
 			PlayerTimeText.text = ts.GetTimeString();
-			string[] tempStr1  = PlayerTimeText.text.Split(':');
+			string[] timeParts  = PlayerTimeText.text.Split(':');
 			// Converts "mm:ss:hh" to hundredths, for example "01:23:45" becomes (1*60+23)*100+45 =
 			// 8345.
-			int playerTime  = ((System.Int32.Parse(tempStr1[0]) * 60) + System.Int32.Parse(tempStr1[1])) * 100 + System.Int32.Parse(tempStr1[2]);
+			int playerTime  = ((System.Int32.Parse(timeParts[0]) * 60) + System.Int32.Parse(timeParts[1])) * 100 + System.Int32.Parse(timeParts[2]);
 			if (SaveTime > playerTime) {
 				PlayerPrefs.SetInt(SaveString, playerTime);
 				SaveTime = playerTime; 
@@ -54,9 +54,9 @@ public class FinishLineScript : MonoBehaviour {
 			string timeStr  = null;
 			// Turns hundredths back into "mm:ss:hh", for example 8345 becomes 83 s, which is 1 min
 			// 23 s, with 45 hundredths.
-			int sum1  = SaveTime/ 100;
-			int min  = sum1/ 60;
-			int sec  = sum1- min * 60;
+			int totalSeconds  = SaveTime/ 100;
+			int min  = totalSeconds/ 60;
+			int sec  = totalSeconds- min * 60;
 			int mils  = SaveTime% 100;
 			Debug.Log(min + " " + sec + " " + mils);
 			if (min < 10) {

@@ -6,7 +6,7 @@ public class TimerScript : MonoBehaviour {
 	private float counter;
 	public GameObject Timer;
 	private Text TimerText;
-	private int sum;
+	private int totalSeconds;
 	private int sec;
 	private int min;
 	private int milsec;
@@ -20,13 +20,13 @@ public class TimerScript : MonoBehaviour {
 	
 	public virtual void  Update (){
 		if (!stop) {
-			// counter is in seconds. For example, 83.456 gives sum 83, min 1, sec 23 and milsec
-			// 45, shown as "01:23:45".
+			// counter is in seconds. For example, 83.456 gives totalSeconds 83, min 1, sec 23 and
+			// milsec 45, shown as "01:23:45".
 			counter += Time.deltaTime;
-			sum = (int)counter;
+			totalSeconds = (int)counter;
 			min = (int)(counter / 60);
-			sec = sum- min * 60;
-			milsec = (int)((counter - sum) * 100);
+			sec = totalSeconds- min * 60;
+			milsec = (int)((counter - totalSeconds) * 100);
 			if (min < 10) {
 				TimerText.text = "0" + min;
 			}
