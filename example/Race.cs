@@ -1,4 +1,4 @@
-// The start: plays Unity's part for one race scene, with the stand-in in stubs/UnityEngine. It
+// Plays Unity's part for one race scene, with the stand-in in stubs/UnityEngine. It
 // builds the scene as Unity would load it, then runs frames and delivers touches, triggers and
 // collisions. Every value it prints is computed by the scripts in src/.
 using System;

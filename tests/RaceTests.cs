@@ -1,4 +1,4 @@
-// The scripts joined as the example joins them, one test a job. Unity's statics are shared, so
+// The scripts joined as the example joins them. Unity's statics are shared, so
 // the tests run one at a time.
 using UnityEngine;
 using UnityEngine.UI;

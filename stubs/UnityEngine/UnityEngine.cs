@@ -1,4 +1,4 @@
-// A plain stand-in for the Unity engine, which no registry serves: only the types and members that
+// A plain stand-in for the Unity engine: only the types and members that
 // src/ calls, plus the few that a host (the example, the tests) needs to play the engine's part.
 // Nothing is rendered or played; the host runs the frames by SendMessage.
 using System;
